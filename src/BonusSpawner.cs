@@ -32,9 +32,7 @@ public class BonusSpawner : MonoBehaviour
     // bonus points/money spawn from below
     public void SpawnBonusBelow()
     {
-        // Random.Range with ints excludes the upper bound, so only the first two array entries are
-        // ever picked.
-        Instantiate(bonuses[Random.Range(0, 2)], 
+        Instantiate(bonuses[Random.Range(0, bonuses.Length)], 
         new Vector2(Random.Range(minSpawnAreaX, maxSpawnAreaX), 
         Random.Range(minSpawnAreaBelowY, maxSpawnAreaBelowY)), Quaternion.identity);
     }

@@ -109,8 +109,8 @@ public class Player : MonoBehaviour {
         }
         else
         {
-            // With no stored best yet, points are saved and reported as they are.
-            PlayerPrefs.SetInt("BestScore", PointsManager.points);
+            // With no stored best yet, points plus bonus are saved and reported.
+            PlayerPrefs.SetInt("BestScore", PointsManager.points + FeedbackManager.bonusPoints);
 
             bestScoreText.text = PlayerPrefs.GetInt("BestScore").ToString();
             PlayGamesScript.AddScoreToLeaderboard("YOUR_LEADERBOARD_ID", PlayerPrefs.GetInt("BestScore"));
