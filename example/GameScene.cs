@@ -36,7 +36,8 @@ public static class GameScene
         return gameObject;
     }
 
-    private static GameObject Named(string name)
+    /// <summary>The object of the current scene with that name, active or not.</summary>
+    public static GameObject Named(string name)
     {
         return made.First(o => o.name == name);
     }
