@@ -34,12 +34,14 @@ public abstract class GameTest
         Run("send GameControls StartGameSequence", "send Ship StartGame");
     }
 
-    protected static void Frames(int count)
+    /// <summary>Crosses the bonus trigger until that bonus has spawned, then picks it up.</summary>
+    protected static void PickUp(string bonus)
     {
-        for (int i = 0; i < count; i++)
+        for (int i = 0; i < 30 && GameObject.Find(bonus + "(Clone)") == null; i++)
         {
-            Engine.RunFrame();
+            Run("send Player OnTriggerEnter2D BonusTrigger", "wait 0.1");
         }
+        Run("send Player OnTriggerEnter2D " + bonus + "(Clone)");
     }
 
     /// <summary>An object of the scene, active or not.</summary>

@@ -238,11 +238,8 @@ public class JobTests : GameTest
         Assert.Equal(1000000000, PlayerPrefs.GetInt("Money"));
         Assert.False(coin.activeInHierarchy);
 
-        for (int i = 0; i < 30 && (GameObject.Find("ShieldPickup(Clone)") == null || GameObject.Find("SecondLifePickup(Clone)") == null); i++)
-        {
-            Run("send Player OnTriggerEnter2D BonusTrigger", "wait 0.1");
-        }
-        Run("send Player OnTriggerEnter2D SecondLifePickup(Clone)", "send Player OnTriggerEnter2D ShieldPickup(Clone)");
+        PickUp("SecondLifePickup");
+        PickUp("ShieldPickup");
         Assert.True(Player.hasSecondLife);
         Assert.True(On("Shield"));
 
@@ -266,9 +263,13 @@ public class JobTests : GameTest
     public void Job11_TheAtmosphereEndsTheSpaceLevelAndThePortalLeadsThroughHyperspaceToTheNextLevel()
     {
         StartGame();
-        Run("wait 1", "send Player OnTriggerEnter2D AtmosphereEntryTrigger", "wait 3");
+        Run("wait 1.5");
+        Assert.NotEmpty(Active<EnemyMeteor>());
+        Run("send Player OnTriggerEnter2D AtmosphereEntryTrigger", "wait 0.02");
         Assert.Equal("ATMOSPHERE ENTRY", TextOf("FeedbackText"));
         Assert.True(On("EntryBurnSprite"));
+        Assert.Empty(Active<EnemyMeteor>());
+        Run("wait 3");
         Assert.Empty(Active<EnemyMeteor>());
 
         Run("send Player OnTriggerEnter2D AtmosphereFullEntryTrigger", "wait 0.2");
