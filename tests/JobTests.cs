@@ -183,6 +183,15 @@ public class JobTests : GameTest
         }
         Assert.False(below.gameObject.activeSelf);
         Assert.True(below.transform.position.y > ViewY(1));
+
+        for (int frame = 0; frame < 500 && Active<ObjectGravity>().Length == 0; frame++)
+        {
+            Run("wait 0.02");
+        }
+        Transform fallingShip = Active<ObjectGravity>().Single().transform;
+        Vector3 from = fallingShip.position;
+        Run("wait 0.5");
+        Assert.True(fallingShip.position.x > from.x && fallingShip.position.y < from.y - 5);
     }
 
     [Fact]
@@ -229,6 +238,12 @@ public class JobTests : GameTest
     [Fact]
     public void Job10_PickupsFallAndGiveMoneyASecondLifeAShieldAndTheParachuteThatSlowsTheFall()
     {
+        Run("wait 0.6");
+        Assert.True(Active<MonoBehaviour>().Single(m => m is BonusPickupGravity || m is MoneyPickupGravity).transform.position.y < ViewY(0));
+        Run("send BonusTrigger OnTriggerEnter2D Player");
+        Assert.Equal(2, Active<BonusPickupGravity>().Length + Active<MoneyPickupGravity>().Length);
+        Assert.True(Active<BonusPickupGravity>().Last().transform.position.y < ViewY(0));
+
         StartGame();
         Run("wait 5.1");
         GameObject coin = GameObject.Find("MoneyPickup(Clone)");
@@ -251,7 +266,12 @@ public class JobTests : GameTest
         Run("send Player OnTriggerEnter2D ReleaseParachuteTrigger");
         Assert.False(On("ParachuteOpened"));
         Run("send Player OnTriggerEnter2D SpawnParachuteTrigger", "wait 0.2");
-        Assert.True(GameObject.Find("ParachuteBag(Clone)").transform.position.y < ViewY(0));
+        GameObject bag = GameObject.Find("ParachuteBag(Clone)");
+        Assert.True(bag.transform.position.y < ViewY(0));
+        Run("send ParachuteBag(Clone) OnBecameInvisible");
+        Assert.False(bag.activeSelf);
+        Run("send Player OnTriggerEnter2D SpawnParachuteTrigger", "wait 0.2");
+        Assert.Same(bag, GameObject.Find("ParachuteBag(Clone)"));
         Run("send Player OnTriggerEnter2D ParachuteBag(Clone)", "send Player OnTriggerEnter2D ReleaseParachuteTrigger");
         Assert.True(On("ParachuteOpened"));
         float y = Named("ReferencePlayer").transform.position.y;
@@ -269,8 +289,9 @@ public class JobTests : GameTest
         Assert.Equal("ATMOSPHERE ENTRY", TextOf("FeedbackText"));
         Assert.True(On("EntryBurnSprite"));
         Assert.Empty(Active<EnemyMeteor>());
-        Run("wait 3");
+        Run("wait 4");
         Assert.Empty(Active<EnemyMeteor>());
+        Assert.Empty(Active<ObjectGravity>());
 
         Run("send Player OnTriggerEnter2D AtmosphereFullEntryTrigger", "wait 0.2");
         Assert.False(On("StarsBG") || On("StarsCrispy") || On("EntryBurnSprite"));
