@@ -70,11 +70,6 @@ namespace UnityEngine
             return Engine.objects.Where(o => o.activeInHierarchy)
                 .SelectMany(o => o.components.Cast<Object>().Prepend(o)).OfType<T>().ToArray();
         }
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     public sealed class GameObject : Object
@@ -92,8 +87,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; private set; }
-
-        public GameObject gameObject => this;
 
         public bool activeSelf { get; private set; } = true;
 
