@@ -67,7 +67,7 @@ public static class Commands
     private static void Send(string name, string method, string otherName)
     {
         GameObject target = Active(name);
-        GameObject other = otherName == null ? null : Active(otherName);
+        GameObject other = target == null || otherName == null ? null : Active(otherName);
         if (target != null && (otherName == null || other != null))
         {
             target.SendMessage(method, other?.GetComponent<Collider2D>());
@@ -77,7 +77,11 @@ public static class Commands
     private static void Show(string name)
     {
         GameObject[] shown = name == null ? UnityEngine.Object.FindObjectsOfType<GameObject>() : new[] { Active(name) };
-        foreach (GameObject gameObject in shown.Where(o => o != null))
+        if (shown.Contains(null))
+        {
+            return;
+        }
+        foreach (GameObject gameObject in shown)
         {
             Vector3 turn = gameObject.transform.rotation.eulerAngles;
             Console.WriteLine(gameObject.name + " " + gameObject.transform.position
