@@ -11,11 +11,13 @@ public class EnemyMeteor : MonoBehaviour
     private bool diagonalSpawn;
 
     /// <summary>
-    /// Spawn side is read from the position at Start, so a reused pooled meteor keeps the flags set
-    /// on its first spawn.
+    /// Spawn side is read from the position each time the pool spawns the meteor, so a reused
+    /// meteor takes the flags of its new spawn.
     /// </summary>
-    private void Start()
+    private void OnEnable()
     {
+        diagonalSpawn = false;
+
         // spawn above screen
         if(gameObject.transform.position.y > 
             Camera.main.ViewportToWorldPoint(new Vector3(0, 1f ,0)).y)

@@ -40,7 +40,7 @@ public class MeteorGravity : MonoBehaviour
     private bool diagonalSpawn;
     private bool spawnedLeft;
 
-    private void Start()
+    private void OnEnable()
     {
         player = GameObject.FindWithTag("Player");
         rb2d = GetComponent<Rigidbody2D>();
@@ -79,6 +79,7 @@ public class MeteorGravity : MonoBehaviour
             
             else
             {
+                diagonalSpawn = false;
                 randomSpeed = Random.RandomRange(-2.2f, -2.8f);
             }
             

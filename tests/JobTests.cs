@@ -184,6 +184,15 @@ public class JobTests : GameTest
         Assert.False(below.gameObject.activeSelf);
         Assert.True(below.transform.position.y > ViewY(1));
 
+        // Reused from the pool at the left, it takes its side from the new spawn.
+        for (int spawn = 0; spawn < 20 && !below.gameObject.activeSelf; spawn++)
+        {
+            Run("send GameControls SpawnMeteor1DiagonalLeft");
+        }
+        float left = below.transform.position.x;
+        Run("wait 0.5");
+        Assert.True(below.gameObject.activeSelf && below.transform.position.x > left);
+
         for (int frame = 0; frame < 500 && Active<ObjectGravity>().Length == 0; frame++)
         {
             Run("wait 0.02");
