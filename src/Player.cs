@@ -57,7 +57,7 @@ public class Player : MonoBehaviour {
         if(!PlayerPrefs.HasKey("Money"))
         {
             // Money is seeded only when the key is absent, so an existing balance is kept.
-            PlayerPrefs.SetInt("Money", 999999999);
+            PlayerPrefs.SetInt("Money", 0);
         }
 
         //INITIALIZE VARIABLES

@@ -55,9 +55,14 @@ public class JobTests : GameTest
     [Fact]
     public void Job03_ShopBuysSelectsAndRestoresItemsAndTheFallingShipShowsTheChosenShip()
     {
+        Run("send MenuManager BuyShip2");
+        Assert.True(On("NotEnoughMoneyPanel"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Money"));
+
+        PlayerPrefs.SetInt("Money", 100);
         Run("send MenuManager BuyShip2", "send MenuManager BuyCharacter3", "send MenuManager BuyPortal2");
-        Assert.Equal(999999999 - 25 - 40 - 10, PlayerPrefs.GetInt("Money"));
-        Assert.Equal("$" + (999999999 - 75), TextOf("MoneyValueShop"));
+        Assert.Equal(100 - 25 - 40 - 10, PlayerPrefs.GetInt("Money"));
+        Assert.Equal("$25", TextOf("MoneyValueShop"));
         Assert.False(On("Ship2Price"));
         Assert.True(On("Ship2Checked") && On("Ship2") && On("Portal2Checked") && On("Portal2") && On("CharacterHair3"));
         Assert.False(On("Ship1Checked") || On("Ship1") || On("Portal1"));
@@ -259,7 +264,7 @@ public class JobTests : GameTest
         float coinY = coin.transform.position.y;
         Run("wait 0.02", "send Player OnTriggerEnter2D MoneyPickup(Clone)");
         Assert.True(coin.transform.position.y < coinY);
-        Assert.Equal(1000000000, PlayerPrefs.GetInt("Money"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Money"));
         Assert.False(coin.activeInHierarchy);
 
         PickUp("SecondLifePickup");

@@ -24,8 +24,9 @@ public class ShopManagerTests : GameTest
     [Fact]
     public void BuyingAnOwnedItemChangesNothing()
     {
+        PlayerPrefs.SetInt("Money", 20);
         Run("send MenuManager BuyHyperspace2", "send MenuManager SelectHyperspace1", "send MenuManager BuyHyperspace2");
-        Assert.Equal(999999999 - 15, PlayerPrefs.GetInt("Money"));
+        Assert.Equal(5, PlayerPrefs.GetInt("Money"));
         Assert.True(On("Hyperspace1Checked") && On("HyperspaceEffect1"));
         Assert.Equal("1", PlayerPrefs.GetString("HyperspaceGame"));
     }
