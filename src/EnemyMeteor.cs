@@ -95,7 +95,7 @@ public class EnemyMeteor : MonoBehaviour
         if(collision.gameObject.name == "PlayerMeteorArea")
         {
             // quick points for multiplyer
-            FeedbackManager.multiplayerTrigger = true;
+            FeedbackManager.multiplierTrigger = true;
             FeedbackManager.multiplierValue++;
             FeedbackManager.AddBonusPoints();
 

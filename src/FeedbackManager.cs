@@ -9,7 +9,7 @@ using Ez.Pooly;
 public class FeedbackManager : MonoBehaviour
 {
     public static int multiplierValue;
-    public static bool multiplayerTrigger;
+    public static bool multiplierTrigger;
 
     public Animator feedbackTextAnimator;
 
@@ -29,7 +29,7 @@ public class FeedbackManager : MonoBehaviour
         bonusPoints = 0;
         bonusPointsText.text = string.Empty;
 
-        multiplayerTrigger = true;
+        multiplierTrigger = true;
     }
 
     /// <summary>
@@ -69,7 +69,7 @@ public class FeedbackManager : MonoBehaviour
 
         // Stays armed until a value from 2 to 10 is shown, so the check repeats every frame while
         // the value is 0, 1 or above 10.
-        if (multiplayerTrigger == true)
+        if (multiplierTrigger == true)
         {
             CloseMeteorPassMultiplier();
         }
@@ -120,7 +120,7 @@ public class FeedbackManager : MonoBehaviour
 
     /// <summary>
     /// Only values 2 through 10 fire the animator and show the "xN" text; afterwards it is disarmed
-    /// until another script sets multiplayerTrigger again.
+    /// until another script sets multiplierTrigger again.
     /// </summary>
     private void CloseMeteorPassMultiplier()
     {
@@ -137,7 +137,7 @@ public class FeedbackManager : MonoBehaviour
                 feedbackText.text = "БЛИЗКИЙ ПРОЛЕТ" + " " + "x2";
             }
 
-            multiplayerTrigger = false;
+            multiplierTrigger = false;
         }
         else if (multiplierValue == 3)
         {
@@ -152,7 +152,7 @@ public class FeedbackManager : MonoBehaviour
                 feedbackText.text = "БЛИЗКИЙ ПРОЛЕТ" + " " + "x3";
             }
 
-            multiplayerTrigger = false;
+            multiplierTrigger = false;
         }
         else if (multiplierValue == 4)
         {
@@ -167,7 +167,7 @@ public class FeedbackManager : MonoBehaviour
                 feedbackText.text = "БЛИЗКИЙ ПРОЛЕТ" + " " + "x4";
             }
 
-            multiplayerTrigger = false;
+            multiplierTrigger = false;
         }
         else if (multiplierValue == 5)
         {
@@ -182,7 +182,7 @@ public class FeedbackManager : MonoBehaviour
                 feedbackText.text = "БЛИЗКИЙ ПРОЛЕТ" + " " + "x5";
             }
 
-            multiplayerTrigger = false;
+            multiplierTrigger = false;
         }
         else if (multiplierValue == 6)
         {
@@ -197,7 +197,7 @@ public class FeedbackManager : MonoBehaviour
                 feedbackText.text = "БЛИЗКИЙ ПРОЛЕТ" + " " + "x6";
             }
 
-            multiplayerTrigger = false;
+            multiplierTrigger = false;
         }
         else if (multiplierValue == 7)
         {
@@ -212,7 +212,7 @@ public class FeedbackManager : MonoBehaviour
                 feedbackText.text = "БЛИЗКИЙ ПРОЛЕТ" + " " + "x7";
             }
 
-            multiplayerTrigger = false;
+            multiplierTrigger = false;
         }
         else if (multiplierValue == 8)
         {
@@ -227,7 +227,7 @@ public class FeedbackManager : MonoBehaviour
                 feedbackText.text = "БЛИЗКИЙ ПРОЛЕТ" + " " + "x8";
             }
 
-            multiplayerTrigger = false;
+            multiplierTrigger = false;
         }
         else if (multiplierValue == 9)
         {
@@ -242,7 +242,7 @@ public class FeedbackManager : MonoBehaviour
                 feedbackText.text = "БЛИЗКИЙ ПРОЛЕТ" + " " + "x9";
             }
 
-            multiplayerTrigger = false;
+            multiplierTrigger = false;
         }
         else if (multiplierValue == 10)
         {
@@ -257,7 +257,7 @@ public class FeedbackManager : MonoBehaviour
                 feedbackText.text = "БЛИЗКИЙ ПРОЛЕТ" + " " + "x10";
             }
 
-            multiplayerTrigger = false;
+            multiplierTrigger = false;
         }
     }
 }
