@@ -91,13 +91,13 @@ public class Player : MonoBehaviour {
 
             // Bonus is read back from the label by stripping every non-digit. If nothing is left,
             // TryParse fails and leaves 0.
-            int scoreWithBonus;
+            int bonusPoints;
             //parse bonus score
-            int.TryParse(Regex.Replace(bonusPointsText.text, "[^0-9]", ""), out scoreWithBonus);
+            int.TryParse(Regex.Replace(bonusPointsText.text, "[^0-9]", ""), out bonusPoints);
 
-            if (PointsManager.points + scoreWithBonus > PlayerPrefs.GetInt("BestScore"))
+            if (PointsManager.points + bonusPoints > PlayerPrefs.GetInt("BestScore"))
             {
-                PlayerPrefs.SetInt("BestScore", PointsManager.points + scoreWithBonus);
+                PlayerPrefs.SetInt("BestScore", PointsManager.points + bonusPoints);
                 bestScoreText.text = PlayerPrefs.GetInt("BestScore").ToString();
 
                 PlayGamesScript.AddScoreToLeaderboard("YOUR_LEADERBOARD_ID", PlayerPrefs.GetInt("BestScore"));
