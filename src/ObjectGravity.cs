@@ -102,16 +102,16 @@ public class ObjectGravity : MonoBehaviour
                 transform.position = Vector2.MoveTowards(transform.position, leftDiagonalTarget, 0.1f);
 
                 velocity = new Vector2(0, -2);
-                Vector2 _velocity = Vector2.up * velocity.y;
-                transform.Translate(_velocity * Time.deltaTime * speedModifyer);
+                Vector2 move = Vector2.up * velocity.y;
+                transform.Translate(move * Time.deltaTime * speedModifyer);
             }
             else
             {
                 transform.position = Vector2.MoveTowards(transform.position, rightDiagonalTarget, 0.1f);
 
                 velocity = new Vector2(0, -2);
-                Vector2 _velocity = Vector2.up * velocity.y;
-                transform.Translate(_velocity * Time.deltaTime * speedModifyer);
+                Vector2 move = Vector2.up * velocity.y;
+                transform.Translate(move * Time.deltaTime * speedModifyer);
             }
         }
         else
@@ -119,9 +119,8 @@ public class ObjectGravity : MonoBehaviour
             // Straight fall at randomSpeed * 10 units per second, e.g. -2.5 gives 25 units per
             // second downward.
             velocity = new Vector2(0, randomSpeed);
-            Vector2 _velocity = velocity;
-            Vector2 _speed = Vector2.up * _velocity.y;
-            Movement(_speed);
+            Vector2 move = Vector2.up * velocity.y;
+            Movement(move);
         }
     }
 

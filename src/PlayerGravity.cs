@@ -30,7 +30,6 @@ public class PlayerGravity : MonoBehaviour
 	
     void FixedUpdate ()
     {
-        Vector2 velocity = this.velocity;
         Vector2 move = Vector2.up * velocity.y;
 
         Movement(move);
