@@ -198,11 +198,10 @@ public class JobTests : GameTest
         Run("wait 0.5");
         Assert.True(below.gameObject.activeSelf && below.transform.position.x > left);
 
-        for (int frame = 0; frame < 500 && Active<ObjectGravity>().Length == 0; frame++)
-        {
-            Run("wait 0.02");
-        }
-        Transform fallingShip = Active<ObjectGravity>().Single().transform;
+        // A falling ship spawned now, past the left edge, drifts right as it falls.
+        ObjectGravity[] before = Active<ObjectGravity>();
+        Run("send GameControls SpawnFallingShip", "wait 0.02");
+        Transform fallingShip = Active<ObjectGravity>().Except(before).First().transform;
         Vector3 from = fallingShip.position;
         Run("wait 0.5");
         Assert.True(fallingShip.position.x > from.x && fallingShip.position.y < from.y - 5);
