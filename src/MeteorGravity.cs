@@ -115,7 +115,7 @@ public class MeteorGravity : MonoBehaviour
             {
                 // MoveTowards steps at most 0.1 units per fixed step toward the target, on top of
                 // the downward translate below.
-                transform.position = Vector2.MoveTowards(transform.position, leftDiagonalTarget, 0.1f);
+                transform.position = Vector2.MoveTowards(transform.position, leftDiagonalTarget, diagonalSpeed);
                 velocity = new Vector2(0, -2);
 
                 Vector2 move = Vector2.up * velocity.y;
@@ -125,7 +125,7 @@ public class MeteorGravity : MonoBehaviour
             
             else
             {
-                transform.position = Vector2.MoveTowards(transform.position, rightDiagonalTarget, 0.1f);
+                transform.position = Vector2.MoveTowards(transform.position, rightDiagonalTarget, diagonalSpeed);
                 velocity = new Vector2(0, -2);
 
                 Vector2 move = Vector2.up * velocity.y;

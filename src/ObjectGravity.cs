@@ -99,7 +99,7 @@ public class ObjectGravity : MonoBehaviour
             {
                 // Moves at most 0.1 units per physics step toward the target, and also translates
                 // down at 2 * 10 = 20 units per second.
-                transform.position = Vector2.MoveTowards(transform.position, leftDiagonalTarget, 0.1f);
+                transform.position = Vector2.MoveTowards(transform.position, leftDiagonalTarget, diagonalSpeed);
 
                 velocity = new Vector2(0, -2);
                 Vector2 move = Vector2.up * velocity.y;
@@ -107,7 +107,7 @@ public class ObjectGravity : MonoBehaviour
             }
             else
             {
-                transform.position = Vector2.MoveTowards(transform.position, rightDiagonalTarget, 0.1f);
+                transform.position = Vector2.MoveTowards(transform.position, rightDiagonalTarget, diagonalSpeed);
 
                 velocity = new Vector2(0, -2);
                 Vector2 move = Vector2.up * velocity.y;
